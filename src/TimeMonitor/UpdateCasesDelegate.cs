@@ -1,0 +1,9 @@
+using System.Collections;
+
+namespace TimeMonitor
+{
+    /// <summary>
+    /// Returns an untyped ArrayList, so callers must cast each element themselves.
+    /// </summary>
+    public delegate ArrayList UpdateCasesDelegate();
+}

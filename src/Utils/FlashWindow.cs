@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Utils
+{
+	public class FlashWindow
+	{
+		public FlashWindow()
+		{
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace Utils
+{
+	public partial class ListviewSettings
+	{
+		private System.Windows.Forms.ListView listview;
+		private string keyName;
+		
+		public ListviewSettings(string KeyName, ListView Listview)
+		{
+			listview = Listview;
+			keyName = KeyName;
+
+			listview.Layout += new System.Windows.Forms.LayoutEventHandler(this.RestoreSettings);
+		}
+		
+		/// <summary>
+		/// The constructor subscribes only to Layout, so the caller has to attach this handler to
+		/// the form's Closing.
+		/// </summary>
+		public void OnFormClosing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			RegistryKey key = null;
+
+			key = Registry.CurrentUser.CreateSubKey(keyName);
+
+			for(int i = 0; i < listview.Columns.Count; i++)
+			{
+				// Stores one width per column position. A list named list1 writes list1C0,
+				// list1C1, and so on.
+				key.SetValue(listview.Name+"C"+i.ToString(), listview.Columns[i].Width);
+			}
+		}
+	}
+}
