@@ -9,6 +9,11 @@ namespace TimeSprite
 	{
 		private System.ComponentModel.Container components;
 
+		public LicenseForm()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary> 
 		/// Clean up any resources being used.
 		/// </summary>

@@ -42,6 +42,41 @@ namespace Utils
             }
         }
 
+		/// <summary>
+		/// Puts the form back at the bounds saved on closing, where present, and keeps the saved
+		/// state in SavedState. A saved Maximized is applied here; the form applies a Minimized.
+		/// </summary>
+		public void RestoreSettings(object sender, System.EventArgs e)
+		{
+			RegistryKey key = null;
+			object state, x, y, h, w;
+
+			key = Registry.CurrentUser.OpenSubKey(keyName);
+			if(key == null)
+				return;
+
+			state = key.GetValue(form.Name+"Window");
+			x = key.GetValue(form.Name+"X");
+			y = key.GetValue(form.Name+"Y");
+			h = key.GetValue(form.Name+"H");
+			w = key.GetValue(form.Name+"W");
+			key.Close();
+
+			if(x != null && y != null && h != null && w != null)
+			{
+				form.StartPosition = FormStartPosition.Manual;
+				form.DesktopBounds = new Rectangle(Convert.ToInt32(x), Convert.ToInt32(y), Convert.ToInt32(w), Convert.ToInt32(h));
+				formbounds = form.DesktopBounds;
+			}
+
+			if(state != null)
+			{
+				savedstate = (FormWindowState)Enum.Parse(typeof(FormWindowState), state.ToString());
+				if(savedstate == FormWindowState.Maximized)
+					form.WindowState = FormWindowState.Maximized;
+			}
+		}
+
 		public void OnFormClosing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			RegistryKey key = null;

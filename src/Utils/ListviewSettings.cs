@@ -18,6 +18,29 @@ namespace Utils
 		}
 		
 		/// <summary>
+		/// Puts back each column's saved width, once: later layouts keep what the user sets.
+		/// </summary>
+		public void RestoreSettings(object sender, System.Windows.Forms.LayoutEventArgs e)
+		{
+			RegistryKey key = null;
+			object width;
+
+			listview.Layout -= new System.Windows.Forms.LayoutEventHandler(this.RestoreSettings);
+
+			key = Registry.CurrentUser.OpenSubKey(keyName);
+			if(key == null)
+				return;
+
+			for(int i = 0; i < listview.Columns.Count; i++)
+			{
+				width = key.GetValue(listview.Name+"C"+i.ToString());
+				if(width != null)
+					listview.Columns[i].Width = System.Convert.ToInt32(width);
+			}
+			key.Close();
+		}
+
+		/// <summary>
 		/// The constructor subscribes only to Layout, so the caller has to attach this handler to
 		/// the form's Closing.
 		/// </summary>

@@ -18,6 +18,26 @@ namespace Utils
 		}
 		
 		/// <summary>
+		/// Puts back the saved SplitterDistance, once: later layouts keep what the user sets.
+		/// </summary>
+		public void RestoreSettings(object sender, System.Windows.Forms.LayoutEventArgs e)
+		{
+			RegistryKey key = null;
+			object value;
+
+			splitter.Layout -= new System.Windows.Forms.LayoutEventHandler(this.RestoreSettings);
+
+			key = Registry.CurrentUser.OpenSubKey(keyName);
+			if(key == null)
+				return;
+
+			value = key.GetValue(splitter.Name);
+			if(value != null)
+				splitter.SplitterDistance = System.Convert.ToInt32(value);
+			key.Close();
+		}
+
+		/// <summary>
 		/// The caller must attach this handler to the form's Closing. SplitterDistance is stored
 		/// under the container's Name, so containers sharing a key need distinct names.
 		/// </summary>

@@ -18,6 +18,26 @@ namespace Utils
 		}
 		
 		/// <summary>
+		/// Puts back the saved SplitPosition, once: later layouts keep what the user sets.
+		/// </summary>
+		public void RestoreSettings(object sender, System.Windows.Forms.LayoutEventArgs e)
+		{
+			RegistryKey key = null;
+			object value;
+
+			splitter.Layout -= new System.Windows.Forms.LayoutEventHandler(this.RestoreSettings);
+
+			key = Registry.CurrentUser.OpenSubKey(keyName);
+			if(key == null)
+				return;
+
+			value = key.GetValue(splitter.Name);
+			if(value != null)
+				splitter.SplitPosition = System.Convert.ToInt32(value);
+			key.Close();
+		}
+
+		/// <summary>
 		/// The caller must attach this handler to the form's Closing. SplitPosition is stored under
 		/// the splitter's Name, so splitters sharing a key need distinct names.
 		/// </summary>

@@ -17,6 +17,17 @@ namespace Utils
 		}
 
 		/// <summary>
+		/// Half-open like Includes(DateTime): intervals that only meet at an end don't overlap.
+		/// </summary>
+		public bool Overlaps(DateTime Start, DateTime End)
+		{
+			if((start < End) && (Start < end))
+				return true;
+			else
+				return false;
+		}
+
+		/// <summary>
 		/// Both ends are inclusive, so an interval includes itself.
 		/// </summary>
 		public bool Includes(TimeInterval Interval)
