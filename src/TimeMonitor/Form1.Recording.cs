@@ -17,6 +17,7 @@ namespace TimeMonitor
             Microsoft.Win32.RegistryKey RKey;
 
             CurrentActivity = "Active Window";
+            comboBox1.Text = CurrentActivity;
 
             RKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\TimeSprite\Monitor");
             o = RKey.GetValue("Tray");

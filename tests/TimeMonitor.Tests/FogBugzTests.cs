@@ -58,6 +58,12 @@ namespace TimeMonitor.Tests
 
 			Assert.Equal(2, fogbugz.MenuItems.Count);
 			Assert.Equal("7: Fix login page", fogbugz.MenuItems[1].Text);
+			// Lets this popup's refresh call back before the form goes.
+			for(int i = 0; i < 20; i++)
+			{
+				System.Threading.Thread.Sleep(50);
+				Application.DoEvents();
+			}
 			RecordingTests.Exit(form);
 		}
 
