@@ -190,6 +190,7 @@ public partial class BugReport : System.Windows.Forms.Form
 		Report = new bugtest.ReportDetails();
 		Report.strDetails = bug.Report;
 		Report.ShowDialog(this);
+		Report.Dispose();
 	}
 
 	private void OnBtnDontSendClick(object sender, System.EventArgs e)

@@ -62,7 +62,7 @@ internal class CustomExceptionHandler
 		if(e != null)
 		{
 			err = new BugzScoutReport(url, userid, "Unhandled Exception "+
-                                                "Exception = "+e.GetType().ToString()+" "+
+                                                "Exception = "+e.ExceptionObject.GetType().ToString()+" "+
                                                 "Message = "+e.ExceptionObject.ToString()+" "+
                                                 "FullText = "+e.ToString(), appName, area);
 			dlg2 = new BugReport(appName, err);

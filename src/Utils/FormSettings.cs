@@ -100,6 +100,7 @@ namespace Utils
 			key.SetValue(form.Name+"Y",formbounds.Y);
 			key.SetValue(form.Name+"H",formbounds.Height);
 			key.SetValue(form.Name+"W",formbounds.Width);
+			key.Close();
 		}
 
 		public void OnFormMoveResize(object sender, System.EventArgs e)

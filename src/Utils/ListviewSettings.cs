@@ -56,6 +56,7 @@ namespace Utils
 				// list1C1, and so on.
 				key.SetValue(listview.Name+"C"+i.ToString(), listview.Columns[i].Width);
 			}
+			key.Close();
 		}
 	}
 }

@@ -28,6 +28,7 @@ namespace Utils
 			key.SetValue("R", PageSettings.Margins.Right);
 			key.SetValue("T", PageSettings.Margins.Top);
 			key.SetValue("B", PageSettings.Margins.Bottom);
+			key.Close();
 		}
 	}
 }

@@ -48,6 +48,7 @@ namespace Utils
 			key = Registry.CurrentUser.CreateSubKey(keyName);
 
 			key.SetValue(splitter.Name, splitter.SplitPosition);
+			key.Close();
 		}
 	}
 }
