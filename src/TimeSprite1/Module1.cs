@@ -34,7 +34,7 @@ namespace TimeSprite1
 		/// <summary>
 		/// Whole minutes since the monitor started.
 		/// </summary>
-		public static int hw()
+		public static int RunningMinutes()
 		{
 			return (int)(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalMinutes;
 		}
