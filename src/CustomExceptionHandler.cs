@@ -32,8 +32,6 @@ internal class CustomExceptionHandler
 		BugReport bug_report = null;
 		BugzScoutReport err= null;
 
-		bug_report = null;
-
 		err = new BugzScoutReport(url, userid, t.Exception, appName, area);
 		bug_report = new BugReport(appName, err);
 
@@ -51,12 +49,6 @@ internal class CustomExceptionHandler
 	{
 		BugReport dlg = null;
 		BugzScoutReport err = null;
-		BugReport dlg2 = null;
-		BugzScoutReport err2 = null;
-		
-		dlg2 = null;
-		err2 = null;
-		dlg = null;
 
 		// When e is null, the report describes the sender instead of the exception.
 		if(e != null)
@@ -65,17 +57,17 @@ internal class CustomExceptionHandler
                                                 "Exception = "+e.ExceptionObject.GetType().ToString()+" "+
                                                 "Message = "+e.ExceptionObject.ToString()+" "+
                                                 "FullText = "+e.ToString(), appName, area);
-			dlg2 = new BugReport(appName, err);
+			dlg = new BugReport(appName, err);
 
 			// Shows the exception thrown in the e.ExceptionObject.
-			dlg2.ShowDialog(applicationForm);
+			dlg.ShowDialog(applicationForm);
 		}
 		else
 		{
-			err2 = new BugzScoutReport(url, userid, "Unhandled Exception "+
+			err = new BugzScoutReport(url, userid, "Unhandled Exception "+
 																						"Exception = "+sender.GetType().ToString()+" "+
 																						"FullText = "+sender.ToString(), appName, area);
-			dlg = new BugReport(appName, err2);
+			dlg = new BugReport(appName, err);
 			
 			dlg.ShowDialog(applicationForm);
 		}

@@ -109,9 +109,7 @@ namespace Utils
 			// minimized or hidden geometry would overwrite them.
 			if(form.WindowState == FormWindowState.Normal && form.Visible)
 			{
-				Rectangle rect = form.DesktopBounds;
-
-				formbounds = rect;
+				formbounds = form.DesktopBounds;
 			}
 		}
 	}

@@ -9,11 +9,7 @@ namespace Utils
 
 		public bool Overlaps(TimeInterval Interval)
 		{
-			bool overlaps = false;
-
-			overlaps = Overlaps(Interval.start, Interval.end);
-
-			return overlaps;
+			return Overlaps(Interval.start, Interval.end);
 		}
 
 		/// <summary>
@@ -69,12 +65,8 @@ namespace Utils
 		{
 			get
 			{
-				TimeSpan span;
-
 				// The span is negative when end is before start.
-				span = new TimeSpan(end.Ticks - start.Ticks);
-
-				return span;
+				return new TimeSpan(end.Ticks - start.Ticks);
 			}
 		}
 
@@ -82,13 +74,9 @@ namespace Utils
 		{
 			get
 			{
-				DateTime mid;
-
 				// Integer division rounds down to the tick; for example, 09:00 to 10:00 gives
 				// 09:30.
-				mid = new DateTime(start.Ticks + ((end.Ticks - start.Ticks)/2));
-
-				return mid;
+				return new DateTime(start.Ticks + ((end.Ticks - start.Ticks)/2));
 			}
 		}
 
@@ -126,11 +114,7 @@ namespace Utils
 
 		public override string ToString()
 		{
-			string _message;
-
-			_message = ToString(start, end);
-
-			return _message;
+			return ToString(start, end);
 		}
 	}
 }
